@@ -13,7 +13,7 @@ public class GameScene
     public GameObject StartButton, InfoText, XboxUI, Menu, ShipMenu, BackgroundMenu, YouLose, SpaceShip;
     public Text ScoreText, HighestScoreText, LivesText;
     public SpriteRenderer ShipRenderer, BackgroundRenderer;
-    public AudioSource Music, Damage, Death;
+    public AudioSource Music, Death;
     public GameManager GameManager;
     public SpeedManager SpeedManager;
 
@@ -84,7 +84,6 @@ public class GameScene
 
         ShipMenu = Make("ShipMenu");
         ShipMenuHandler Ships = ShipMenu.AddComponent<ShipMenuHandler>();
-        Ships.SpaceShip = SpaceShip;
         Ships.SpaceShips = new[] { Sprite("Ship1"), Sprite("Ship2"), Sprite("Ship3") };
         Ships.SpaceShipSpriteRenderer = ShipRenderer;
         for (int i = 0; i < 3; i++)
@@ -106,7 +105,7 @@ public class GameScene
         ColorUtility.TryParseHtmlString("#3FE73A", out LivesText.color);
         YouLose = Make("YouLose", null, false);
         Music = Make("Music").AddComponent<AudioSource>();
-        Damage = Make("Damage").AddComponent<AudioSource>();
+        AudioSource Damage = Make("Damage").AddComponent<AudioSource>();
         Damage.enabled = false;
         Death = Make("Death").AddComponent<AudioSource>();
         Death.enabled = false;
