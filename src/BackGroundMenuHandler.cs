@@ -14,8 +14,8 @@ public class BackGroundMenuHandler : MonoBehaviour
     public SpriteRenderer BackGroundSpriteRenderer;
     public void BackGroundSelected(int BackGroundNum)
     {
-        // A null check guards the case where MainMenuHandler.Start has not yet set Instance; then
-        // the start button is shown instead.
+        // Instance is null only in a scene without the main menu; then the start button is shown
+        // instead.
         if (MainMenuHandler.Instance != null && MainMenuHandler.Instance.Started)
         {
             GameManager.Instance.GamePlaying = true;

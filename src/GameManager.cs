@@ -49,10 +49,9 @@ public class GameManager : MonoBehaviour
 
     public Color MenuHighlightColor;
 
-    // Start is called before the first frame update
-    void Start()
+    // Awake runs before any script's Start, so Instance is set before the others read it.
+    void Awake()
     {
-        // Instance is set in Start, so other scripts' Start methods may run before it exists.
         Instance = this;
 
         // These reads use keys and defaults that differ from the menu handlers, and the values are

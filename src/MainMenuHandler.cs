@@ -136,11 +136,15 @@ public class MainMenuHandler : MonoBehaviour
         Menu.SetActive(false);
         MenuOn = false;
     }
+    // Set in Awake, before the ship and backdrop handlers' Start reads it.
+    void Awake()
+    {
+        Instance = this;
+    }
+
     // Start is called before the first frame update
     void Start()
     {
-        Instance = this;
-
         Menu.SetActive(false);
 
         // MusicOn is set to the opposite of the stored state because DisableAndEnableMusic flips

@@ -60,6 +60,7 @@ public class GameTests : IDisposable
     [Fact]
     public void OpeningShowsStartAndStoredBest()
     {
+        // The stand-in starts the last made script first, so the menus start before the managers.
         File.WriteAllText(Prefs, "HighestScore=7\n");
         Scene = new GameScene(Prefs);
         Assert.True(Scene.StartButton.activeSelf && Scene.InfoText.activeSelf);
@@ -203,6 +204,7 @@ public class GameTests : IDisposable
     [Fact]
     public void ResetBestLetsTheNextRoundSetIt()
     {
+        // The stand-in starts the last made script first, so the menus start before the managers.
         File.WriteAllText(Prefs, "HighestScore=7\n");
         Scene = new GameScene(Prefs);
         Click("menu", "resetscore");
@@ -295,6 +297,7 @@ public class GameTests : IDisposable
     [Fact]
     public void ALowerScoreKeepsTheBest()
     {
+        // The stand-in starts the last made script first, so the menus start before the managers.
         File.WriteAllText(Prefs, "HighestScore=7\n");
         Scene = new GameScene(Prefs);
         Click("start");

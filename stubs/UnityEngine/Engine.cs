@@ -61,7 +61,14 @@ namespace UnityEngine
 
         public static void Frame()
         {
-            foreach (MonoBehaviour Script in Running<MonoBehaviour>().Where(Script => !Script.Started))
+            // New scripts all wake before any starts. The engine promises no order between scripts,
+            // and this one takes the last made first.
+            List<MonoBehaviour> Starting = Running<MonoBehaviour>().Where(Script => !Script.Started).Reverse().ToList();
+            foreach (MonoBehaviour Script in Starting)
+            {
+                Script.Call("Awake");
+            }
+            foreach (MonoBehaviour Script in Starting)
             {
                 Script.Started = true;
                 Script.Call("Start");
