@@ -204,7 +204,6 @@ public class GameTests : IDisposable
     [Fact]
     public void ResetBestLetsTheNextRoundSetIt()
     {
-        // The stand-in starts the last made script first, so the menus start before the managers.
         File.WriteAllText(Prefs, "HighestScore=7\n");
         Scene = new GameScene(Prefs);
         Click("menu", "resetscore");
@@ -297,7 +296,6 @@ public class GameTests : IDisposable
     [Fact]
     public void ALowerScoreKeepsTheBest()
     {
-        // The stand-in starts the last made script first, so the menus start before the managers.
         File.WriteAllText(Prefs, "HighestScore=7\n");
         Scene = new GameScene(Prefs);
         Click("start");
