@@ -24,7 +24,7 @@ public class PlayerControls : MonoBehaviour
         // Left and down bounds come from the same bottom-left screen corner; only their x and y
         // are used respectively.
         ScreenBoundsLeft = Camera.main.ScreenToWorldPoint(new Vector3(0, 0, Camera.main.transform.position.z));
-        ScreenBoundsRight = Camera.main.ScreenToWorldPoint(new Vector3((float)Screen.width, 0, Camera.main.transform.position.z));
+        ScreenBoundsRight = Camera.main.ScreenToWorldPoint(new Vector3(Screen.width, 0, Camera.main.transform.position.z));
         ScreenBoundsDown = Camera.main.ScreenToWorldPoint(new Vector3(0, 0, Camera.main.transform.position.z));
         // Half a unit of margin keeps the ship inside the edges.
         ScreenBoundsDown.y += 0.5f;

@@ -24,7 +24,7 @@ public class SpawnObjects : MonoBehaviour
     void Start()
     {
         ScreenBoundsLeft = Camera.main.ScreenToWorldPoint(new Vector3(0, 0, Camera.main.transform.position.z));
-        ScreenBoundsRight = Camera.main.ScreenToWorldPoint(new Vector3((float)Screen.width, 0, Camera.main.transform.position.z));
+        ScreenBoundsRight = Camera.main.ScreenToWorldPoint(new Vector3(Screen.width, 0, Camera.main.transform.position.z));
         ScreenBoundsLeft.x += 0.5f;
         ScreenBoundsRight.x += -0.5f;
 
