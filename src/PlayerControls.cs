@@ -14,7 +14,7 @@ public class PlayerControls : MonoBehaviour
     Vector2 ScreenBoundsRight;
     Vector2 ScreenBoundsDown;
 
-    void MoveCharacterAndShoot()
+    void MoveCharacter()
     {
         transform.position = new Vector3(ScreenPoint.x, ScreenPoint.y, transform.position.z);
     }
@@ -96,7 +96,7 @@ public class PlayerControls : MonoBehaviour
         if (TouchStart)
         {
             // Position is written in FixedUpdate from the point captured in Update.
-            MoveCharacterAndShoot();
+            MoveCharacter();
         }
     }
 }

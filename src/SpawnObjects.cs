@@ -13,11 +13,11 @@ public class SpawnObjects : MonoBehaviour
         {
             // The upper bound is exclusive, so indices 0 to 5; Meteors needs at least six entries.
             int RandomMeteor = Random.Range(0, 6);
-            float xIndex = Random.Range(ScreenBoundsLeft.x, ScreenBoundsRight.x);
+            float RandomX = Random.Range(ScreenBoundsLeft.x, ScreenBoundsRight.x);
 
             // Meteors appear at y 6, above the bullet cutoff, spread across the screen with a half
             // unit margin.
-            Instantiate(Meteors[RandomMeteor], new Vector3(xIndex, 6, 0), Meteors[RandomMeteor].transform.rotation);
+            Instantiate(Meteors[RandomMeteor], new Vector3(RandomX, 6, 0), Meteors[RandomMeteor].transform.rotation);
         }
     }
     // Start is called before the first frame update
